@@ -145,6 +145,7 @@ namespace Game
 				CurrentCinematicScene = CinematicScenes[0];
 				foreach(DialogueInfo _dialogue in CurrentCinematicScene.Dialogues)
 				{
+					SendMessage("GetDialogue", _dialogue);
 				}
 				_strokes.SetActive(true);
 				// Scenes are used once; the list empties as they play.
