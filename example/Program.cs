@@ -15,8 +15,13 @@ while ((line = Console.ReadLine()) != null)
 {
 	// [count] words: keys held (Q, E, Escape, Mouse0), mouse=X,Y, scroll=F, call=Object.Method[:arg], print.
 	string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-	int count = words.Length > 0 && int.TryParse(words[0], out int n) ? n : 1;
-	if (words.Length > 0 && int.TryParse(words[0], out _)) words = words[1..];
+	int count = 1;
+	if (words.Length > 0 && int.TryParse(words[0], out int n))
+	{
+		count = n;
+		words = words[1..];
+	}
+	bool print = words.Contains("print");
 	for (int i = 0; i < count; i++)
 	{
 		Input.held.Clear();
@@ -41,7 +46,7 @@ while ((line = Console.ReadLine()) != null)
 				Input.held.Add(Enum.Parse<KeyCode>(word));
 		}
 		Engine.Frame();
-		if (words.Contains("print")) Print();
+		if (print) Print();
 	}
 }
 Print();

@@ -21,6 +21,7 @@ public class GameTests
 	static GameObject Find(string name) => GameObject.Find(name);
 	static object_Parameters Params(string name) => Find(name).GetComponent<object_Parameters>();
 	static string Shown(string name) => Find(name).GetComponent<GUIText>().text;
+	static string Objectives() => Find("Objectives").GetComponent<Text>().text;
 	static float Alpha(string name) => Find(name).GetComponent<GUIText>().color.a;
 	static GameObject[] Clones(string name) => Engine.objects.Where(o => o.name == name + "(Clone)").ToArray();
 
@@ -45,14 +46,14 @@ public class GameTests
 		Run(1);
 		Params("Enemy1").TakeDamage(100f);
 		Run(3);
-		Assert.Equal("Enemies left: 1\nTargets left: 1", Find("Objectives").GetComponent<Text>().text);
+		Assert.Equal("Enemies left: 1\nTargets left: 1", Objectives());
 		Assert.True(Alpha("EnemyKilled") > 0f);
 		Params("Station").TakeDamage(100f);
 		Run(1);
-		Assert.Equal("Enemies left: 1\nTargets left: 0", Find("Objectives").GetComponent<Text>().text);
+		Assert.Equal("Enemies left: 1\nTargets left: 0", Objectives());
 		Params("Enemy2").TakeDamage(100f);
 		Run(1);
-		Assert.Equal("Mission complete!", Find("Objectives").GetComponent<Text>().text);
+		Assert.Equal("Mission complete!", Objectives());
 	}
 
 	[Fact]
@@ -236,7 +237,7 @@ public class GameTests
 		Run(1);
 		Params("Enemy2").TakeDamage(100f);
 		Run(2);
-		Assert.Equal("2 enemies killed\nScore: 100", Find("Objectives").GetComponent<Text>().text);
+		Assert.Equal("2 enemies killed\nScore: 100", Objectives());
 	}
 
 	[Fact]

@@ -197,7 +197,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject o in objects.ToArray())
 				foreach (Behaviour b in o.components.OfType<Behaviour>().ToArray())
-					if (b.enabled && b.started && o.activeInHierarchy && !o.destroyed) Call(b, message);
+					if (b.enabled && b.started && o.activeInHierarchy) Call(b, message);
 		}
 
 		internal static void Call(Component c, string method, object arg = null)
