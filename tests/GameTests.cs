@@ -84,6 +84,8 @@ public class GameTests
 	{
 		Load("Mission1");
 		Transform camera = Find("Main Camera").transform;
+		CinematicScene second = new CinematicScene { Length = 1f, Dialogues = new[] { new DialogueInfo { TellerName = "Commander", TellerWords = "Next." } } };
+		camera.GetComponent<game_CinematicSystem>().CinematicScenes.Add(second);
 		Run(1);
 		Assert.Null(camera.parent);
 		Assert.Null(Find("GUI_Dialogue"));
@@ -98,6 +100,8 @@ public class GameTests
 		Assert.Null(camera.parent);
 		Run(20);
 		Assert.Equal(Find("Player").transform, camera.parent);
+		Assert.Same(second, camera.GetComponent<game_CinematicSystem>().CurrentCinematicScene);
+		Assert.Equal("Next.", Shown("Dialogue_Text"));
 	}
 
 	[Fact]

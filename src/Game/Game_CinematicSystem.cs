@@ -84,6 +84,7 @@ namespace Game
 			CurrentCinematicScene.Enabled = false;
 			_strokes.SetActive(false);
 			ChangeCameraState(true);
+			LaunchNextCinematic();
 		}
 
 		void MoveCinematicCamera()

@@ -82,7 +82,7 @@ namespace Game
 			{
 				if (_text[i] == ' ') _text = _text.Remove(i, 1);
 				
-				if (_text[i-1] != ' ' && _text[i-1] != '!' &&  _text[i-1] != '.' &&  _text[i-1] != '?' &&  _text[i-1] != ',' && _text[i] != ' ' && _text[i] != '!' && _text[i] != '.' && _text[i] != '?' &&  _text[i-1] != ',') {
+				if (_text[i-1] != ' ' && _text[i-1] != '!' &&  _text[i-1] != '.' &&  _text[i-1] != '?' &&  _text[i-1] != ',' && _text[i] != ' ' && _text[i] != '!' && _text[i] != '.' && _text[i] != '?' &&  _text[i] != ',') {
 					_text = _text.Insert(i-1, "\n");}
 				else {_text = _text.Insert(i, "\n");}
 			}
