@@ -38,13 +38,13 @@ namespace Game {
 				// The hit collider must have object_Parameters, or this throws.
 				if (_hit.collider.GetComponent <object_Parameters>().BulletSplash != null)
 				{
-					var newSplash = Instantiate(_hit.collider.GetComponent <object_Parameters>().BulletSplash, _hit.point, Quaternion.identity);
+					Instantiate(_hit.collider.GetComponent <object_Parameters>().BulletSplash, _hit.point, Quaternion.identity);
 				}
-				else if ((Explosion != null))
+				else if (Explosion != null)
 				{
 					// The explosion is pulled a third of a unit back toward the shooter so it sits
 					// in front of the surface.
-					GameObject explosion = (GameObject)Instantiate(Explosion, _hit.point - _t.forward / 3, _t.rotation);
+					Instantiate(Explosion, _hit.point - _t.forward / 3, _t.rotation);
 				}
 				_hit.collider.gameObject.GetComponent<object_Parameters>().TakeDamage(Damage);
 				Destroy(gameObject);
@@ -60,11 +60,11 @@ namespace Game {
 		{
 			if (other.GetComponent <object_Parameters>().BulletSplash != null)
 			{
-				var newSplash = Instantiate(other.GetComponent <object_Parameters>().BulletSplash,_t.position, Quaternion.identity);
+				Instantiate(other.GetComponent <object_Parameters>().BulletSplash,_t.position, Quaternion.identity);
 			}
-			else if ((Explosion != null))
+			else if (Explosion != null)
 			{
-				GameObject explosion =(GameObject)Instantiate(Explosion, _t.position, _t.rotation);
+				Instantiate(Explosion, _t.position, _t.rotation);
 			}
 			other.gameObject.GetComponent<object_Parameters>().TakeDamage(Damage);
 			Destroy(gameObject);
