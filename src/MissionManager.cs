@@ -12,11 +12,8 @@ public class MissionManager : MonoBehaviour {
 	
 	}
 
-	/// <summary>
-	/// Despite the parameter name, this takes a build index, not a scene name.
-	/// </summary>
-	public void LoadLevel(int mainMenuSceneName)
+	public void LoadLevel(int levelIndex)
 	{
-		Application.LoadLevel(mainMenuSceneName);
+		Application.LoadLevel(levelIndex);
 	}
 }
