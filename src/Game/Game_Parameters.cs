@@ -47,9 +47,9 @@ namespace Game
 			{
 				if (t.AssociatedWith == RequesterClan)
 				{
-					foreach(Teams tFrs in t.Friends)
+					foreach(Teams friendTeam in t.Friends)
 					{
-						if (tFrs == TargetClan)
+						if (friendTeam == TargetClan)
 						{
 							return true;
 						}
