@@ -150,7 +150,7 @@ public class gui_Text : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Not called from these files; the name suits SendMessage, which ignores access level.
+	/// Called by MissionDestroyEnemies through SendMessage, which ignores access level.
 	/// </summary>
 	void GetMessageNew()
 	{
